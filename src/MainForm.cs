@@ -241,6 +241,7 @@ namespace eBook_Fixer
             this.Name = "MainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "eBook Fixer";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.ResumeLayout(false);
@@ -346,7 +347,15 @@ namespace eBook_Fixer
                 // removed, together with all of their contents.
                 if (strName.Length == 20 && strName[0] == 'C' && strName[1] == 'A') // "CA *";
                 {
-                    System.IO.Directory.Delete(names[ix], true);
+                    try
+                    {
+                        System.IO.Directory.Delete(names[ix], true);
+                    }
+                    catch (Exception e)
+                    {
+                        MessageBox.Show(e.Message);
+                        return;
+                    }
                 }
             }
             MessageBox.Show("Fix applied. You can now view your eBooks.", "Fix applied");
@@ -364,6 +373,7 @@ namespace eBook_Fixer
                 // The value is written as a DWORD so the constructor's cast to Int32 can read it
                 // back.
                 key.SetValue("Enable", 0, RegistryValueKind.DWord);
+                key.Close();
                 SP2ErrorButton.Text = "Undo SP2 Error Fix";
                 SP2ErrorMenu.Text = "Undo SP2 Error Fix";
                 m_bSP2 = true;
@@ -372,6 +382,7 @@ namespace eBook_Fixer
             {
                 MessageBox.Show(e.Message);
                 this.Close();
+                return;
             }
             MessageBox.Show("Fix applied. You can now view your eBooks.", "Fix applied");
         }
@@ -388,6 +399,7 @@ namespace eBook_Fixer
                 // Deleting the value, rather than writing a nonzero one, returns the key to the
                 // missing-value state that the constructor treats as unfixed.
                 key.DeleteValue("Enable");
+                key.Close();
                 SP2ErrorButton.Text = "SP2 Error Fix";
                 SP2ErrorMenu.Text = "SP2 Error Fix";
                 m_bSP2 = false;
@@ -396,6 +408,7 @@ namespace eBook_Fixer
             {
                 MessageBox.Show(e.Message);
                 this.Close();
+                return;
             }
             MessageBox.Show("Fix removed.");
         }
@@ -410,11 +423,10 @@ namespace eBook_Fixer
         }
 
         /// <summary>
-        /// Asks about undoing the fix, then closes the application.
+        /// Closes the application; closing asks about undoing the fix.
         /// </summary>
         private void AppClose()
         {
-            CloseQuestion();
             this.Close();
         }
 
@@ -565,6 +577,11 @@ namespace eBook_Fixer
         private void ExitButton_Click(object sender, EventArgs e)
         {
             AppClose();
+        }
+
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            CloseQuestion();
         }
     }
 }

@@ -37,8 +37,9 @@ namespace eBook_Fixer.Tests
 
         public void Dispose()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                form.Close();
+            // A window left with the SP2 fix active asks on closing; Cancel leaves the value.
+            List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
+            Answer(() => forms.ForEach(form => form.Close()), Enumerable.Repeat("Cancel", forms.Count).ToArray());
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(SP2Key))
                 key.DeleteValue("Enable", false);
         }
@@ -140,6 +141,23 @@ namespace eBook_Fixer.Tests
             Assert.True(Directory.Exists(otherLength));
             Directory.Delete(otherStart);
             Directory.Delete(otherLength);
+
+            // A file that cannot be removed stands for one in use: the fix reports the error
+            // instead of success.
+            string locked = Path.Combine(cache, "book.tmp");
+            Directory.CreateDirectory(cache);
+            File.WriteAllText(locked, "locked");
+            System.Diagnostics.Process.Start("chattr", "+i \"" + locked + "\"").WaitForExit();
+            try
+            {
+                Assert.Equal(new[] { "" }, Answer(() => ((Button)Find(form, "IOErrorButton")).PerformClick()));
+                Assert.True(File.Exists(locked));
+            }
+            finally
+            {
+                System.Diagnostics.Process.Start("chattr", "-i \"" + locked + "\"").WaitForExit();
+                Directory.Delete(cache, true);
+            }
         }
 
         [Fact]
@@ -158,6 +176,29 @@ namespace eBook_Fixer.Tests
             Assert.Single(Answer(() => Menu(again, "SP2ErrorMenu").PerformClick()));
             Assert.Null(SP2Value());
             Assert.Equal("SP2 Error Fix", Find(again, "SP2ErrorButton").Text);
+
+            // An undo that fails reports the error and no removal; the closing window then asks.
+            MainForm missing = Start();
+            Answer(() => ((Button)Find(missing, "SP2ErrorButton")).PerformClick());
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(SP2Key, true))
+                key.DeleteValue("Enable");
+            Assert.Equal(new[] { "", "Information" }, Answer(() => ((Button)Find(missing, "SP2ErrorButton")).PerformClick(), "OK", "Cancel"));
+
+            // A fix that cannot be written reports the error and no success.
+            string blocker = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"),
+                "LocalMachine", "software", "microsoft", "internet explorer", "security", "adv addrbar spoof detection");
+            Registry.LocalMachine.DeleteSubKeyTree(SP2Key);
+            File.WriteAllText(blocker, "");
+            try
+            {
+                MainForm blocked = Start();
+                Assert.Equal(new[] { "" }, Answer(() => ((Button)Find(blocked, "SP2ErrorButton")).PerformClick()));
+                Assert.Null(SP2Value());
+            }
+            finally
+            {
+                File.Delete(blocker);
+            }
         }
 
         [Fact]
@@ -178,6 +219,12 @@ namespace eBook_Fixer.Tests
             Assert.Equal(new[] { "Information" }, Answer(() => Menu(keep, "ExitMenu").PerformClick(), "Cancel"));
             Assert.Equal(0, SP2Value());
             Assert.True(keep.IsDisposed);
+
+            // The title-bar close asks the same.
+            MainForm titleBar = Start();
+            Assert.Equal(new[] { "Information", "" }, Answer(() => titleBar.Close(), "OK"));
+            Assert.Null(SP2Value());
+            Assert.True(titleBar.IsDisposed);
         }
 
         [Fact]

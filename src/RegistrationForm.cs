@@ -184,6 +184,7 @@ namespace eBook_Fixer
                 key.SetValue("firstname", FirstNameTextBox.Text);
                 key.SetValue("lastname", LastNameTextBox.Text);
                 key.SetValue("email", EMailTextBox.Text);
+                key.Close();
             }
             catch (Exception ex)
             {

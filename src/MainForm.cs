@@ -274,8 +274,8 @@ namespace eBook_Fixer
                 {
                     // The default of 9 makes a missing value count as "not fixed". Only an
                     // explicit 0, the value FixSP2 writes, marks the fix as active.
-                    Int32 nN = (Int32)key.GetValue("Enable", 9);
-                    if (nN == 0)
+                    Int32 nEnable = (Int32)key.GetValue("Enable", 9);
+                    if (nEnable == 0)
                     {
                         SP2ErrorButton.Text = "Undo SP2 Error Fix";
                         SP2ErrorMenu.Text = "Undo SP2 Error Fix";
